@@ -1,0 +1,4 @@
+/// <summary>
+/// Overall play phases.
+/// </summary>
+public enum GameState { WaitingStart, GameOn, GameOver, Paused  };

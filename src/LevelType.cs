@@ -1,0 +1,4 @@
+/// <summary>
+/// Level difficulty kinds: normal or hard.
+/// </summary>
+public enum LevelType { Normal , Hard}
