@@ -68,7 +68,7 @@ public static class Host
 
 	static IEnumerable<Button> Buttons(string name)
 	{
-		return UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.isActiveAndEnabled && b.interactable && b.name == name);
+		return UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.isActiveAndEnabled && b.interactable && Name(b.transform) == name);
 	}
 
 	/// <summary>Runs one command line; false once the run should end.</summary>
@@ -131,7 +131,7 @@ public static class Host
 		if (button || (text != null && text.text.Length > 0))
 		{
 			sb.Append(new string(' ', depth * 2 + 2));
-			if (button) sb.Append("[" + t.name + "]");
+			if (button) sb.Append("[" + Name(t) + "]");
 			if (text != null && text.text.Length > 0) sb.Append((button ? " " : t.name + ": ") + "\"" + text.text + "\"");
 			sb.AppendLine();
 			depth++;
@@ -139,6 +139,8 @@ public static class Host
 		if (t.GetComponent<LoadingScreen>() != null) sb.AppendLine("  (loading screen)");
 		foreach (Transform child in t) Describe(child, depth, sb);
 	}
+
+	static string Name(Transform t) { return t.name.Replace("(Clone)", ""); }
 
 	static string F(float v) { return v.ToString("0.00", CultureInfo.InvariantCulture); }
 }
