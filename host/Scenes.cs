@@ -111,7 +111,7 @@ static class Scenes
 	{
 		var lo = Piece("PieceJump");
 		Pickup(lo.transform, 0, Character.Action.Jump, new Vector3(6, 7, 0));
-		var ob = Make<BreakableObstacle>("Crate", lo.transform, 4, 0.75f);
+		var ob = Make<BreakableObstacle>("Crate", lo.transform, -4, 0.75f);
 		ob.m_optional = true;
 		Box(ob.gameObject, 1.5f, 1.5f, true);
 		var visual = SpriteChild("CrateSprite", ob.transform, 1.5f, 1.5f);
@@ -146,7 +146,7 @@ static class Scenes
 	{
 		var lo = Piece("PieceFlip");
 		Pickup(lo.transform, 0, Character.Action.Flip, new Vector3(5, 9, 0));
-		var ob = Make<GenericObstacle>("Fence", lo.transform, 4, 1);
+		var ob = Make<GenericObstacle>("Fence", lo.transform, -4, 1);
 		Box(ob.gameObject, 1, 2, true);
 		var parts = new List<Rigidbody>();
 		for (int i = 0; i < 2; i++)
@@ -165,7 +165,7 @@ static class Scenes
 		ob.m_destroyAngularVelocity = 8;
 		ob.m_destroyAudioClip = Sound("fenceBreak");
 		ob.m_volume = 0.8f;
-		var sound = Make<PlayAudioOnCollision>("Bell", lo.transform, -3, 1);
+		var sound = Make<PlayAudioOnCollision>("Bell", lo.transform, -6, 1);
 		Box(sound.gameObject, 0.5f, 3, true);
 		sound.m_audioClip = Sound("bell");
 		return lo;
