@@ -1,7 +1,7 @@
 // Stand-in for Unity IAP (the app store) and Unity Ads, billing and ad services that are not
 // rebuilt here. The store holds only the products and prices that the host gives it, answers
-// every purchase as unpaid and restores nothing; only a test's own call to ApproveForTest makes a
-// purchase go through. Ads are always ready; showing one prints a line and it plays to the end.
+// every purchase as unpaid and restores nothing, half a second later as a real store answers; only a test's own call to ApproveForTest makes a
+// purchase go through. Ads are always ready; showing one prints a line and it plays to the end in a second.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -92,7 +92,7 @@ namespace UnityEngine.Purchasing
 			public void InitiatePurchase(Product product)
 			{
 				Engine.Print("store: purchase of " + product.definition.id + " not paid");
-				s_listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+				Engine.Post(0.5f, () => s_listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined));
 			}
 
 			public T GetExtension<T>() where T : IStoreExtension { return (T)(object)this; }
@@ -100,7 +100,7 @@ namespace UnityEngine.Purchasing
 			public void RestoreTransactions(Action<bool> callback)
 			{
 				Engine.Print("store: restore found no purchases");
-				callback(false);
+				Engine.Post(0.5f, () => callback(false));
 			}
 		}
 
@@ -154,7 +154,7 @@ namespace UnityEngine.Advertisements
 		public static void Show(string placementId, ShowOptions showOptions = null)
 		{
 			Engine.Print("ads: showing " + (placementId ?? "video"));
-			showOptions?.resultCallback?.Invoke(ShowResult.Finished);
+			if (showOptions?.resultCallback != null) Engine.Post(1, () => showOptions.resultCallback(ShowResult.Finished));
 		}
 	}
 }

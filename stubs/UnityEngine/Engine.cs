@@ -14,6 +14,7 @@ namespace UnityEngine
 	{
 		static readonly List<GameObject> s_objects = new List<GameObject>();
 		static readonly List<Object> s_destroyQueue = new List<Object>();
+		static readonly List<(float at, Action answer)> s_posted = new List<(float, Action)>();
 		static readonly Dictionary<string, Action> s_sceneBuilders = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
 		static int s_suspend;
@@ -57,6 +58,9 @@ namespace UnityEngine
 
 		internal static void Register(GameObject go) { s_objects.Add(go); }
 
+		/// <summary>An outside service's answer, delivered at the start of a frame once that many real seconds have passed.</summary>
+		internal static void Post(float seconds, Action answer) { s_posted.Add((Clock + seconds, answer)); }
+
 		public static void LoadScene(string name) { s_pendingScene = name; }
 
 		static void SwapScene(string name)
@@ -79,6 +83,7 @@ namespace UnityEngine
 			foreach (var go in s_objects.ToArray()) if (go.transform.m_parent == null) DestroyNow(go);
 			s_objects.Clear();
 			s_destroyQueue.Clear();
+			s_posted.Clear();
 			Coroutines.Clear();
 			Physics.Reset();
 			s_pendingScene = null;
@@ -100,6 +105,14 @@ namespace UnityEngine
 			Clock += dt;
 			Time.s_frameDelta = dt;
 			Time.time += dt * Time.timeScale;
+
+			var posted = s_posted.Where(p => p.at <= Clock).ToArray();
+			s_posted.RemoveAll(p => p.at <= Clock);
+			foreach (var (_, answer) in posted)
+			{
+				try { answer(); }
+				catch (Exception e) { LogException(e); }
+			}
 
 			foreach (var mb in Behaviours(false))
 				if (!mb.m_started && mb.isActiveAndEnabled)
