@@ -325,6 +325,18 @@ static class Scenes
 		fog.m_target = hero.transform;
 		SpriteChild("FogSprite", fog.transform, 4, 10);
 
+
+		Make<GameManager>("GameManager");
+		Make<UserControl>("UserControl");
+		Make<CommonShortcutKeys>("CommonShortcutKeys");
+		var data = s_levelData = Make<LevelData>("LevelData");
+		data.LeaderboardID = leaderboard;
+		data.TimeScaleHard = 1.3f;
+		data.TimeScaleVeryHard = 1.5f;
+		data.TimeScaleInsane = 1.8f;
+
+		var ui = UI();
+		// After the UI, so that the buttons shown by platform at Start are muted with the rest.
 		var audio = Make<AudioManager>("AudioManager");
 		audio.m_musicSource = Make<AudioSource>("Music", audio.transform);
 		audio.m_musicSource.clip = Sound("music");
@@ -342,17 +354,7 @@ static class Scenes
 			punch = Sound("punch"), land = Sound("land"), gong = Sound("gong"),
 		};
 		Fill(audio);
-
-		Make<GameManager>("GameManager");
-		Make<UserControl>("UserControl");
-		Make<CommonShortcutKeys>("CommonShortcutKeys");
-		var data = s_levelData = Make<LevelData>("LevelData");
-		data.LeaderboardID = leaderboard;
-		data.TimeScaleHard = 1.3f;
-		data.TimeScaleVeryHard = 1.5f;
-		data.TimeScaleInsane = 1.8f;
-
-		return UI();
+		return ui;
 	}
 
 	static Character Hero()

@@ -100,4 +100,20 @@ public abstract class GameTest : IDisposable
 		Host.Tap();
 		Assert.Equal(GameState.GameOn, GameManager.Instance.State);
 	}
+
+	/// <summary>Starts a run and lets the hero pass the first pickup, until the game-over screen's buttons show.</summary>
+	protected void LoseRun()
+	{
+		StartRun();
+		Until(() => GameManager.Instance.State == GameState.GameOver, 10);
+		Until(() => Shown("Restart"), 5);
+	}
+
+	protected void ClickAndReload(string button)
+	{
+		var before = GameManager.Instance;
+		Host.Click(button);
+		Until(() => GameManager.Instance != null && GameManager.Instance != before && !Shown("LoadingScreen"), 3);
+		Host.Wait(0.2f);
+	}
 }
