@@ -90,8 +90,9 @@ public class PlayerControlTests : GameTest
 		Assert.True(AudioManager.Instance.m_musicSource.mute && AudioManager.Instance.m_sfxSource.mute);
 		Host.Click("Audio");
 		Assert.False(SaveData.IsAudioMuted());
+		int clicks = Output.Split("sound: buttonClick").Length;
 		Host.Click("Settings");
-		Assert.Contains("sound: buttonClick", Output.Substring(Output.LastIndexOf("Authentication")));
+		Assert.Equal(clicks + 1, Output.Split("sound: buttonClick").Length);
 	}
 
 	[Fact]
