@@ -74,7 +74,7 @@ namespace GooglePlayGames
 		readonly Dictionary<string, double> m_achievements = new Dictionary<string, double>();
 		readonly Dictionary<string, long> m_scores = new Dictionary<string, long>();
 
-		public static PlayGamesPlatform Instance { get; private set; }
+		public static PlayGamesPlatform Instance { get; internal set; }
 		public ILocalUser localUser { get; } = new User();
 
 		public static void InitializeInstance(PlayGamesClientConfiguration configuration)

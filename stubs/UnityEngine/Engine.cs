@@ -86,6 +86,8 @@ namespace UnityEngine
 			s_posted.Clear();
 			Coroutines.Clear();
 			Physics.Reset();
+			Social.Active = null;
+			GooglePlayGames.PlayGamesPlatform.Instance = null;
 			s_pendingScene = null;
 			s_fixedAccumulator = 0;
 			ActiveScene = "";
@@ -409,8 +411,9 @@ namespace UnityEngine
 			if (v.GetType().IsSerializable || v.GetType().IsDefined(typeof(SerializableAttribute)))
 			{
 				var copy = Activator.CreateInstance(v.GetType(), true);
-				foreach (var f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					if (!f.IsDefined(typeof(NonSerializedAttribute))) f.SetValue(copy, CopyValue(f.GetValue(v), map));
+				for (Type t = v.GetType(); t != null; t = t.BaseType)
+					foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (!f.IsDefined(typeof(NonSerializedAttribute))) f.SetValue(copy, CopyValue(f.GetValue(v), map));
 				return copy;
 			}
 			return v;
