@@ -142,5 +142,5 @@ public static class Host
 
 	static string Name(Transform t) { return t.name.Replace("(Clone)", ""); }
 
-	static string F(float v) { return v.ToString("0.00", CultureInfo.InvariantCulture); }
+	static string F(float v) { return ((float)Math.Round(v, 2) + 0f).ToString("0.00", CultureInfo.InvariantCulture); }
 }

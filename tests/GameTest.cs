@@ -29,9 +29,12 @@ public abstract class GameTest : IDisposable
 
 	public void Dispose()
 	{
+		var errors = Engine.Errors.ToArray();
 		Engine.Reset();
 		Console.SetOut(m_console);
 		if (Directory.Exists(Data)) Directory.Delete(Data, true);
+		Assert.Empty(errors);
+		Assert.DoesNotContain("ERROR ", Output);
 	}
 
 	protected string Output { get { return m_out.ToString(); } }

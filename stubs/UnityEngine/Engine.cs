@@ -408,7 +408,7 @@ namespace UnityEngine
 				foreach (var e in list) nl.Add(CopyValue(e, map));
 				return nl;
 			}
-			if (v.GetType().IsSerializable || v.GetType().IsDefined(typeof(SerializableAttribute)))
+			if (v.GetType().IsDefined(typeof(SerializableAttribute)))
 			{
 				var copy = Activator.CreateInstance(v.GetType(), true);
 				for (Type t = v.GetType(); t != null; t = t.BaseType)

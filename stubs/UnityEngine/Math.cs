@@ -153,6 +153,6 @@ namespace UnityEngine
 		/// <summary>Upper bound excluded.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : s_random.Next(min, max); }
 		/// <summary>Upper bound included.</summary>
-		public static float Range(float min, float max) { return min + (float)s_random.NextDouble() * (max - min); }
+		public static float Range(float min, float max) { return min + s_random.Next(0, (1 << 24) + 1) / (float)(1 << 24) * (max - min); }
 	}
 }
