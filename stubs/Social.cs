@@ -125,8 +125,8 @@ namespace GooglePlayGames.BasicApi
 		}
 	}
 
-	public enum ResponseStatus { Success = 1, SuccessWithStale = 2, LicenseCheckFailed = -1, InternalError = -2, NotAuthorized = -3, VersionUpdateRequired = -4, Timeout = -5 }
-	public enum CommonStatusCodes { Success = 0, InternalError = 8, Timeout = 15 }
+	public enum ResponseStatus { }
+	public enum CommonStatusCodes { }
 	public class PlayerStats { }
 }
 

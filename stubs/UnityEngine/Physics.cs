@@ -16,7 +16,6 @@ namespace UnityEngine
 		public float drag;
 		public float mass = 1;
 		public bool isKinematic;
-		public bool useGravity = true;
 		[NonSerialized] internal Vector3 m_pendingAcceleration;
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
@@ -59,8 +58,6 @@ namespace UnityEngine
 	public sealed class Collision
 	{
 		public Collider collider { get; internal set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public sealed class HingeJoint : Component { }
@@ -87,7 +84,7 @@ namespace UnityEngine
 			foreach (var rb in bodies)
 			{
 				if (rb.isKinematic) { rb.m_pendingAcceleration = Vector3.zero; continue; }
-				if (rb.useGravity) rb.velocity += gravity * dt;
+				rb.velocity += gravity * dt;
 				rb.velocity += rb.m_pendingAcceleration * dt;
 				rb.m_pendingAcceleration = Vector3.zero;
 				rb.velocity *= Math.Max(0, 1 - rb.drag * dt);

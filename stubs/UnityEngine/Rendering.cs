@@ -85,7 +85,6 @@ namespace UnityEngine
 	{
 		public Material sharedMaterial = new Material();
 		bool m_instanced;
-		public bool enabled = true;
 		public Material material
 		{
 			get
@@ -125,7 +124,7 @@ namespace UnityEngine
 		public void SetPosition(int index, Vector3 position) { m_positions[index] = position; }
 	}
 
-	public enum TextureFormat { ARGB32 = 5, RGBA32 = 4 }
+	public enum TextureFormat { ARGB32 = 5 }
 
 	public sealed class Texture2D : Object
 	{
@@ -225,7 +224,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+	public enum WrapMode { Once = 1, Loop = 2 }
 
 	public sealed class AnimationEvent
 	{

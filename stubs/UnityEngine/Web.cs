@@ -20,11 +20,9 @@ namespace UnityEngine
 
 		readonly Task<byte[]> m_task;
 		Texture2D m_texture;
-		public string url { get; private set; }
 
 		public WWW(string url)
 		{
-			this.url = url;
 			foreach (var r in Rewrites)
 				if (url.StartsWith(r.Key, StringComparison.Ordinal)) url = r.Value + url.Substring(r.Key.Length);
 			string address = url;
