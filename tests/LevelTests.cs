@@ -35,6 +35,9 @@ public class LevelTests : GameTest
 		Assert.True(Shown("HardSign") && Shown("Skull1") && !Shown("Skull2"));
 		Assert.False(Shown("Score"));
 		Assert.Contains("sound: hardMusic", Output);
+		Host.Click("HardSign");
+		Host.Click("HardSign");
+		Assert.Single(Output.Split('\n'), l => l.Contains("sound: laugh"));
 		StartRun();
 		Assert.Equal(1.3f, Time.timeScale, 2);
 		Play(() => GameManager.Instance.State == GameState.GameOver, 60);
