@@ -121,7 +121,7 @@ namespace UnityEngine
 
 		static (Collider, Collider) Key(Collider a, Collider b)
 		{
-			return a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a);
+			return a.m_id < b.m_id ? (a, b) : (b, a);
 		}
 
 		static void Notify(Collider a, Collider b, string message)
