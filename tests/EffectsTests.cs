@@ -41,7 +41,9 @@ public class EffectsTests : GameTest
 		var particle = Object.FindObjectsOfType<CollectibleParticleEffect>().Single();
 		Assert.Equal(CollectibleParticleEffect.MyColor.Perfect, particle.m_color);
 		Assert.Equal(PaletteController.Instance.m_currentPalette.CollectiblePerfectColor, particle.GetComponent<ParticleSystem>().main.startColor);
-		Host.Wait(1);
+		Host.Wait(0.5f);
+		Assert.InRange(Object.FindObjectOfType<ColorFadeEffect>().m_texts[0].color.g, 0.2f, 0.8f);
+		Host.Wait(0.5f);
 		Assert.False(particle);
 	}
 
@@ -56,6 +58,7 @@ public class EffectsTests : GameTest
 		var flag = Object.FindObjectOfType<AnimationStartTimeOffset>().GetComponent<Animation>()["FlagWave"];
 		Assert.InRange(flag.speed, 0.8f, 1.2f);
 		Assert.NotEqual(1, flag.speed);
+		Assert.InRange(flag.time, 0.001f, flag.length);
 		Assert.True(Shown("Leaderboard"));
 		Host.Click("NewSign");
 		Assert.False(Shown("NewSign"));

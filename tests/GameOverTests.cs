@@ -16,11 +16,13 @@ public class GameOverTests : GameTest
 		Assert.Contains("sound: punch", Output);
 		Assert.Contains("sound: woodExplosion", Output);
 		Assert.Contains("sound: bell", Output);
-		Assert.Contains(Object.FindObjectsOfType<EnemyCharacter>(), e => !e.m_collider.enabled);
+		var killed = Object.FindObjectsOfType<EnemyCharacter>().First(e => !e.m_collider.enabled);
 		Assert.Contains(Object.FindObjectsOfType<GenericObstacle>(), g => g.m_rigidbodies.All(r => !r || !r.isKinematic));
 		Assert.Contains(Object.FindObjectsOfType<BreakableObstacle>(), b => !b.m_visualsToHide[0].activeSelf);
 		var pieces = Object.FindObjectsOfType<LevelObject>().Count(l => l.name.StartsWith("PieceJump"));
 		Assert.InRange(Object.FindObjectsOfType<BreakableObstacle>().Length, 1, pieces - 1);
+		Host.Wait(3);
+		Assert.False(killed);
 	}
 
 	[Fact]

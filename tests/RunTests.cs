@@ -28,8 +28,10 @@ public class RunTests : GameTest
 		Assert.Equal(6, GameManager.Instance.Score);
 		Until(() => Shown("TutorialOver"), 8);
 		Assert.True(Time.timeScale < 0.5f);
+		Assert.InRange(Object.FindObjectOfType<FadeIn>().GetComponent<UnityEngine.UI.Image>().color.a, 0.3f, 0.95f);
 		Assert.Contains("sound: gong", Output);
 		Host.Wait(2.1f);
+		Assert.Equal(1, Object.FindObjectOfType<FadeIn>().GetComponent<UnityEngine.UI.Image>().color.a, 2);
 		Host.Tap();
 		Until(() => Engine.ActiveScene == "Level001Endless", 1);
 		Assert.True(SaveData.HasPlayedTutorial());

@@ -45,6 +45,10 @@ public class SceneryTests : GameTest
 		Play(() => HeroX > 30 && Character.Instance.transform.position.y > 2, 30);
 		Assert.InRange(rig.position.x - HeroX, -2f, 5f);
 		Assert.Equal(60 - Character.Instance.transform.position.y, Camera.main.fieldOfView, 0);
+		Assert.Equal(HeroX - 8, Object.FindObjectOfType<KeepPosition>().transform.position.x, 1);
+		Assert.Equal(Camera.main.transform.position.x + 6, Object.FindObjectOfType<Sun>().transform.position.x, 1);
+		var look = Object.FindObjectOfType<LookAtCamera>().transform;
+		Assert.True(Vector3.Dot(look.forward, (Camera.main.transform.position - look.position).normalized) > 0.99f);
 		var cam = Camera.main.transform;
 		var rest = cam.localPosition;
 		CameraFollow.Instance.Shake(0.5f, 0.93f, 1f);
@@ -96,6 +100,8 @@ public class SceneryTests : GameTest
 		StartRun();
 		Play(() => GameManager.Instance.Score >= 2);
 		Until(() => Shown("Share"), 10);
+		Assert.Equal(PaletteController.Instance.m_currentPalette.SkyColor, CaptureScreenshot.Instance.m_screenshotCamera.backgroundColor);
+		Assert.Equal(PaletteController.Instance.m_currentPalette.GroundColor, Object.FindObjectOfType<ImageColorFromPalette>().GetComponent<UnityEngine.UI.Image>().color);
 		Host.Click("Share");
 		var png = File.ReadAllBytes(Path.Combine(Data, "breakoutninja-screenshot.png"));
 		Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
