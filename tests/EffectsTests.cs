@@ -38,6 +38,7 @@ public class EffectsTests : GameTest
 		Until(() => NextPickup < 0.2f);
 		Host.Tap();
 		Host.Frames(2);
+		Assert.True(PerformanceIndicator.Instance.m_animator["perfectComboClip"].enabled);
 		var particle = Object.FindObjectsOfType<CollectibleParticleEffect>().Single();
 		Assert.Equal(CollectibleParticleEffect.MyColor.Perfect, particle.m_color);
 		Assert.Equal(PaletteController.Instance.m_currentPalette.CollectiblePerfectColor, particle.GetComponent<ParticleSystem>().main.startColor);

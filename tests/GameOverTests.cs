@@ -16,6 +16,8 @@ public class GameOverTests : GameTest
 		Assert.Contains("sound: punch", Output);
 		Assert.Contains("sound: woodExplosion", Output);
 		Assert.Contains("sound: bell", Output);
+		Assert.Contains("achievement ACHIEVEMENT_ID_FIGHTER progress 1", Output);
+		Assert.Contains("achievement ACHIEVEMENT_ID_BREAKER progress 1", Output);
 		var killed = Object.FindObjectsOfType<EnemyCharacter>().First(e => !e.m_collider.enabled);
 		Assert.Contains(Object.FindObjectsOfType<GenericObstacle>(), g => g.m_rigidbodies.All(r => !r || !r.isKinematic));
 		Assert.Contains(Object.FindObjectsOfType<BreakableObstacle>(), b => !b.m_visualsToHide[0].activeSelf);

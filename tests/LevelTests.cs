@@ -9,9 +9,13 @@ public class LevelTests : GameTest
 	{
 		Launch("Level001", SaveData.SavedLevelData.Mode.Stars);
 		Assert.Equal("STARS: The Escape", TextOf("Mode"));
+		Assert.False(Shown("RankName"));
 		StartRun();
 		Play(() => GameManager.Instance.State == GameState.GameOver, 60);
+		Host.Frames(2);
+		Assert.NotEqual(Vector3.zero, Camera.main.transform.localPosition);
 		Assert.True(Character.Instance.IsAlive);
+		Assert.Equal(0.5f, Character.Instance.GetComponent<Rigidbody>().drag);
 		Assert.Equal(24, GameManager.Instance.Score);
 		Assert.Equal(3, SaveData.GetLevelData("Level001").StarsCount);
 		Assert.Equal(24, SaveData.GetLevelData("Level001").StarsScore);
@@ -19,6 +23,7 @@ public class LevelTests : GameTest
 		Host.Wait(0.6f);
 		Assert.Equal(1, Object.FindObjectsOfType<LevelStar>().Count(s => s.m_star.activeSelf));
 		Until(() => Object.FindObjectsOfType<LevelStar>().All(s => s.m_star.activeSelf), 2);
+		Assert.True(Object.FindObjectsOfType<LevelStar>().Single(s => s.m_starIndex == 3).m_particle.isPlaying);
 		Until(() => Shown("NextLevel"), 2);
 		Assert.Equal("HARD", TextOf("NextLevelText"));
 		Host.Click("NextLevel");
@@ -44,9 +49,12 @@ public class LevelTests : GameTest
 		Assert.True(SaveData.GetLevelData("Level001").HardCompleted);
 		Assert.False(SaveData.GetLevelData("Level001").VeryHardCompleted);
 		Assert.Contains("achievement ACHIEVEMENT_ID_HARD progress 100", Output);
+		var hard = IngameUIManager.Instance.m_gameOverLevelHardScreen;
+		Until(() => hard.m_skull.sprite != null, 5);
+		Assert.Equal("SkullBroken", hard.m_skull.sprite.name);
+		Assert.True(hard.m_breakParticle.isPlaying);
 		Until(() => Shown("NextLevelHard"), 5);
 		Assert.Contains("sound: skullBreak", Output);
-		Assert.Equal("SkullBroken", Object.FindObjectOfType<GameOverLevelHardScreen>().m_skull.sprite.name);
 		Assert.Equal("VERY HARD", TextOf("NextLevelText"));
 		Assert.False(Shown("Restart"));
 		Host.Click("NextLevelHard");

@@ -22,7 +22,10 @@ public class MenuTests : GameTest
 		Assert.True(Shown("Level003Unlock"));
 		Assert.Equal("30", Object.FindObjectsOfType<LevelButton>().First(b => b.m_scene == "Level001").m_infiniteScoreText.text);
 		Assert.Equal("V. HARD", Object.FindObjectsOfType<LevelButton>().First(b => b.m_scene == "Level001").m_hardText.text);
-		Assert.False(Shown("Level002/Unlocked/HardDescription"));
+		var first = Object.FindObjectsOfType<LevelButton>().First(b => b.m_scene == "Level001");
+		Assert.Equal(new[] { true, true, false }, first.m_stars.Select(s => s.m_star.activeSelf));
+		Assert.Equal(new[] { true, false, false }, first.m_skulls.Select(s => s.m_star.activeSelf));
+		Assert.Equal(new[] { true, true, false }, first.m_skulls.Select(s => s.gameObject.activeSelf));
 
 		Host.Click("Level002Hard");
 		Assert.Contains("sound: denied", Output);

@@ -41,6 +41,8 @@ public class SceneryTests : GameTest
 	{
 		Launch("Level001Endless");
 		var rig = CameraFollow.Instance.transform;
+		var cam = Camera.main.transform;
+		var rest = cam.localPosition;
 		StartRun();
 		Play(() => HeroX > 30 && Character.Instance.transform.position.y > 2, 30);
 		Assert.InRange(rig.position.x - HeroX, -2f, 5f);
@@ -49,12 +51,10 @@ public class SceneryTests : GameTest
 		Assert.Equal(Camera.main.transform.position.x + 6, Object.FindObjectOfType<Sun>().transform.position.x, 1);
 		var look = Object.FindObjectOfType<LookAtCamera>().transform;
 		Assert.True(Vector3.Dot(look.forward, (Camera.main.transform.position - look.position).normalized) > 0.99f);
-		var cam = Camera.main.transform;
-		var rest = cam.localPosition;
-		CameraFollow.Instance.Shake(0.5f, 0.93f, 1f);
-		Host.Frames(2);
+		Assert.True(rig.forward.z > 0.5f && rig.forward.y < 0);
+		Play(() => PlayerPrefs.GetInt("BuildingsBroken") > 0, 60);
 		Assert.NotEqual(rest, cam.localPosition);
-		Host.Wait(1.2f);
+		Host.Wait(4.5f);
 		Assert.Equal(rest, cam.localPosition);
 	}
 
@@ -63,8 +63,17 @@ public class SceneryTests : GameTest
 	{
 		Launch("Level001Endless");
 		Assert.True(Social.localUser.authenticated);
-		LoseRun();
+		StartRun();
+		Play(() => GameManager.Instance.Score >= 100, 200);
+		Assert.Contains("achievement ACHIEVEMENT_ID_JUMPER progress 10", Output);
+		Until(() => Shown("LevelUp"), 10);
+		Host.Wait(3.1f);
+		Host.Click("LevelUpOK");
+		Until(() => Shown("Restart"), 2);
 		Assert.Contains("achievement ACHIEVEMENT_ID_PLAYAH progress 1", Output);
+		Assert.Contains("achievement ACHIEVEMENT_ID_HIGHSCORE100 progress 100", Output);
+		Assert.DoesNotContain("ACHIEVEMENT_ID_HIGHSCORE200", Output);
+		Assert.Contains("games service: score " + GameManager.Instance.Score + " on LEADERBOARD_ID_INFINITE_THE_ESCAPE", Output);
 		SaveData.SaveXPLevel(19);
 		Assert.Contains("achievement ACHIEVEMENT_ID_KAWAII progress 100", Output);
 		ClickAndReload("Restart");
@@ -72,14 +81,16 @@ public class SceneryTests : GameTest
 		Assert.Contains("games service: achievements: ", Output);
 		Assert.Contains("ACHIEVEMENT_ID_PLAYAH 1", Output.Substring(Output.LastIndexOf("achievements:")));
 		Host.Click("Leaderboard");
-		Assert.Contains("games service: leaderboards: ", Output);
+		Assert.Contains("games service: leaderboards: LEADERBOARD_ID_INFINITE_THE_ESCAPE " + SaveData.GetLevelData("Level001").InfiniteScore, Output);
 	}
 
 	[Fact]
 	public void PortalListsTheOtherGamesForThisPlatformAndOpensTheirLinks()
 	{
 		Launch("Level001Endless");
-		Host.Click("MoreGames");
+		Host.Click("Levels");
+		Host.Click("MoreGamesFromLevels");
+		Assert.False(Shown("Level001Infinite"));
 		Until(() => Object.FindObjectsOfType<ALVORIAGamePortalItem>().Length == 2, 5);
 		Host.Wait(0.1f);
 		var items = Object.FindObjectsOfType<ALVORIAGamePortalItem>();
@@ -101,6 +112,7 @@ public class SceneryTests : GameTest
 		Play(() => GameManager.Instance.Score >= 2);
 		Until(() => Shown("Share"), 10);
 		Assert.Equal(PaletteController.Instance.m_currentPalette.SkyColor, CaptureScreenshot.Instance.m_screenshotCamera.backgroundColor);
+		Assert.False(CaptureScreenshot.Instance.m_screenshotCamera.gameObject.activeSelf);
 		Assert.Equal(PaletteController.Instance.m_currentPalette.GroundColor, Object.FindObjectOfType<ImageColorFromPalette>().GetComponent<UnityEngine.UI.Image>().color);
 		Host.Click("Share");
 		var png = File.ReadAllBytes(Path.Combine(Data, "breakoutninja-screenshot.png"));

@@ -25,10 +25,14 @@ namespace UnityEngine
 		{
 			foreach (var r in Rewrites)
 				if (url.StartsWith(r.Key, StringComparison.Ordinal)) url = r.Value + url.Substring(r.Key.Length);
-			string address = url;
-			m_task = Task.Run(() => address.StartsWith("file://", StringComparison.Ordinal)
-				? File.ReadAllBytes(new Uri(address).LocalPath)
-				: s_http.GetByteArrayAsync(address).GetAwaiter().GetResult());
+			m_task = url.StartsWith("file://", StringComparison.Ordinal) ? ReadFile(url) : s_http.GetByteArrayAsync(url);
+		}
+
+		/// <summary>A file on this machine is read at once, so that runs over the portal's replacement are repeatable.</summary>
+		static Task<byte[]> ReadFile(string url)
+		{
+			try { return Task.FromResult(File.ReadAllBytes(new Uri(url).LocalPath)); }
+			catch (Exception e) { return Task.FromException<byte[]>(e); }
 		}
 
 		public bool isDone { get { return m_task.IsCompleted; } }
