@@ -115,7 +115,7 @@ public static class Host
 			var near = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
 				.Where(c => s_nearTypes.Any(t => t.IsInstanceOfType(c)) && c.transform.position.x > p.x - 3 && c.transform.position.x < p.x + 25)
 				.OrderBy(c => c.transform.position.x)
-				.Select(c => c.GetType().Name + (c is Collectible col ? "(" + col.m_action + ")" : c is LevelCollectible lc ? "(" + lc.m_action + ")" : "") + " x " + F(c.transform.position.x));
+				.Select(c => c.GetType().Name + (c is Collectible col ? "(" + col.m_action + ")" : c is LevelCollectible lc ? "(" + lc.m_action + ")" : "") + " x " + F(c.transform.position.x) + " y " + F(c.transform.position.y));
 			sb.AppendLine("near: " + string.Join(" | ", near));
 		}
 		foreach (var go in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null && (t.name == "Canvas" || t.GetComponent<LoadingScreen>() != null)))

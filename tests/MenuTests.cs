@@ -55,7 +55,7 @@ public class MenuTests : GameTest
 		Assert.True(Shown("UnlockLevelPopup"));
 		Assert.Equal("$1.99", TextOf("Price"));
 		Host.Click("UnlockBuy");
-		Assert.Contains("store: purchase of com.breakoutninja.noads not paid", Output);
+		Assert.Contains("store: purchase of " + IAPManager.noAdsKey + " not paid", Output);
 		Host.Wait(0.5f);
 		Assert.True(Shown("PurchaseFailed"));
 		Host.Wait(2.1f);

@@ -115,12 +115,13 @@ public class SceneryTests : GameTest
 		Assert.False(CaptureScreenshot.Instance.m_screenshotCamera.gameObject.activeSelf);
 		Assert.Equal(PaletteController.Instance.m_currentPalette.GroundColor, Object.FindObjectOfType<ImageColorFromPalette>().GetComponent<UnityEngine.UI.Image>().color);
 		Host.Click("Share");
-		var png = File.ReadAllBytes(Path.Combine(Data, "breakoutninja-screenshot.png"));
+		var file = Directory.GetFiles(Data, "*.png").Single();
+		var png = File.ReadAllBytes(file);
 		Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
 		Assert.Equal(Screen.width, png[16] << 24 | png[17] << 16 | png[18] << 8 | png[19]);
 		var line = Output.Split('\n').Single(l => l.Contains("startActivity"));
-		Assert.Contains("I just scored " + GameManager.Instance.Score + " in Breakout Ninja! Can you beat me?", line);
+		Assert.Matches("EXTRA_TEXT=\"I just scored " + GameManager.Instance.Score + " in .+! Can you beat me\\?\"", line);
 		Assert.Contains("type=image/*", line);
-		Assert.Contains("breakoutninja-screenshot.png", line);
+		Assert.Contains("EXTRA_STREAM=\"android.net.Uri.parse(file:///" + file + ")\"", line);
 	}
 }
