@@ -10,22 +10,27 @@ public class MenuTests : GameTest
 	{
 		PlayerPrefs.SetInt("Level001Endless", 30);
 		PlayerPrefs.SetInt("Level002Endless", 25);
-		PlayerPrefs.SetInt("Level001StarCount", 2);
+		PlayerPrefs.SetInt("Level001StarCount", 1);
 		PlayerPrefsX.SetBool("Level001HardModeCompleted", true);
+		PlayerPrefs.SetInt("Level004StarCount", 1);
+		foreach (var tier in new[] { "Hard", "VeryHard", "Insane" }) PlayerPrefsX.SetBool("Level004" + tier + "ModeCompleted", true);
 		Launch("Level001Endless");
 		Host.Click("Levels");
 		Assert.Equal("55", TextOf("Trophies"));
 		Assert.Equal("2", TextOf("Stars"));
-		Assert.Equal("1", TextOf("Skulls"));
+		Assert.Equal("4", TextOf("Skulls"));
 		Assert.True(Shown("Level002Infinite"));
 		Assert.False(Shown("Level003Infinite"));
 		Assert.True(Shown("Level003Unlock"));
 		Assert.Equal("30", Object.FindObjectsOfType<LevelButton>().First(b => b.m_scene == "Level001").m_infiniteScoreText.text);
 		Assert.Equal("V. HARD", Object.FindObjectsOfType<LevelButton>().First(b => b.m_scene == "Level001").m_hardText.text);
 		var first = Object.FindObjectsOfType<LevelButton>().First(b => b.m_scene == "Level001");
-		Assert.Equal(new[] { true, true, false }, first.m_stars.Select(s => s.m_star.activeSelf));
+		Assert.Equal(new[] { true, false, false }, first.m_stars.Select(s => s.m_star.activeSelf));
 		Assert.Equal(new[] { true, false, false }, first.m_skulls.Select(s => s.m_star.activeSelf));
 		Assert.Equal(new[] { true, true, false }, first.m_skulls.Select(s => s.gameObject.activeSelf));
+		var fourth = Object.FindObjectsOfType<LevelButton>().First(b => b.m_scene == "Level004");
+		Assert.All(fourth.m_skulls, s => Assert.True(s.m_star.activeSelf));
+		Assert.Equal("INSANE", fourth.m_hardText.text);
 
 		Host.Click("Level002Hard");
 		Assert.Contains("sound: denied", Output);
