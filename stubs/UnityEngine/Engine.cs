@@ -18,6 +18,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> s_sceneBuilders = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
 		static int s_suspend;
+		static int s_buildFirstId;
 		static string s_pendingScene;
 		static float s_fixedAccumulator;
 
@@ -38,10 +39,12 @@ namespace UnityEngine
 		/// <summary>Builds objects without messages (as a scene file is read); Awake and OnEnable follow when it returns.</summary>
 		public static void Build(Action builder)
 		{
-			s_suspend++;
+			if (s_suspend++ == 0) s_buildFirstId = Object.s_lastId + 1;
 			try { builder(); }
 			finally { s_suspend--; }
-			if (s_suspend == 0) foreach (var go in s_objects.ToArray()) if (go.transform.m_parent == null) Refresh(go);
+			if (s_suspend == 0)
+				foreach (var go in s_objects.ToArray())
+					if (go.transform.m_parent == null && go.m_id >= s_buildFirstId) Refresh(go);
 		}
 
 		/// <summary>Makes an object an asset (a prefab): it belongs to no scene and gets no messages.</summary>

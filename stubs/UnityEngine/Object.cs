@@ -12,7 +12,7 @@ namespace UnityEngine
 		[NonSerialized] internal bool m_destroyed;
 		[NonSerialized] internal readonly int m_id = ++s_lastId;
 		[NonSerialized] string m_name;
-		static int s_lastId;
+		internal static int s_lastId;
 
 		public virtual string name { get { return m_name; } set { m_name = value; } }
 
