@@ -118,6 +118,13 @@ public static class Host
 				.Select(c => c.GetType().Name + (c is Collectible col ? "(" + col.m_action + ")" : c is LevelCollectible lc ? "(" + lc.m_action + ")" : "") + " x " + F(c.transform.position.x) + " y " + F(c.transform.position.y));
 			sb.AppendLine("near: " + string.Join(" | ", near));
 		}
+		var cam = Camera.main;
+		if (cam)
+		{
+			var c = cam.transform.position;
+			var sky = cam.backgroundColor;
+			sb.AppendLine("camera x " + F(c.x) + " y " + F(c.y) + " fov " + F(cam.fieldOfView) + " sky " + F(sky.r) + " " + F(sky.g) + " " + F(sky.b));
+		}
 		foreach (var go in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null && (t.name == "Canvas" || t.GetComponent<LoadingScreen>() != null)))
 			Describe(go, 0, sb);
 		return sb.ToString();

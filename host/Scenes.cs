@@ -454,7 +454,12 @@ static class Scenes
 		Anim(main.m_hardSign, "HardLaugh", 0.5f);
 		hard.m_clip = Sound("laugh");
 		hard.m_minDelay = 1;
-		hard.m_skulls = Enumerable.Range(1, 3).Select(i => Go("Skull" + i, main.m_hardSign.transform, 0, 0, false)).ToArray();
+		hard.m_skulls = Enumerable.Range(1, 3).Select(i =>
+		{
+			var skull = Go("Skull" + i, main.m_hardSign.transform, 0, 0, false);
+			skull.AddComponent<Text>().text = "SKULL";
+			return skull;
+		}).ToArray();
 		main.m_hardSign.GetComponent<Button>().onClick.AddListener(hard.Animate);
 		Fill(main);
 
