@@ -79,8 +79,8 @@ public class TutorialLogic : MonoBehaviour
     {
         var timer = 0.0f;
         var ended = false;
-        // Time.deltaTime scales with timeScale, so each step is smaller as the game slows. The
-        // loop ends once timer reaches 1, when timeScale is near 0.
+        // Time.deltaTime scales with timeScale, so each step is smaller as the game slows and timer
+        // only nears 1; the loop runs until the final tap stops it.
         while (timer < 1.0f)
         {
             Time.timeScale = Mathf.Lerp( 1.0f, 0.0f, timer );
@@ -105,6 +105,7 @@ public class TutorialLogic : MonoBehaviour
         
         if (m_ended)
         {
+            StopAllCoroutines();
             // Saving before the load means the next launch skips the tutorial and reopens the
             // endless level.
             SaveData.SetPlayedTutorial();

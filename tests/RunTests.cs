@@ -33,6 +33,7 @@ public class RunTests : GameTest
 		Host.Wait(2.1f);
 		Assert.Equal(1, Object.FindObjectOfType<FadeIn>().GetComponent<UnityEngine.UI.Image>().color.a, 2);
 		Host.Tap();
+		Assert.Equal(1, Time.timeScale);
 		Until(() => Engine.ActiveScene == "Level001Endless", 1);
 		Assert.True(SaveData.HasPlayedTutorial());
 		Assert.Equal("Level001Endless", SaveData.GetPreviouslyLoadedLevelData().Scene);
