@@ -23,16 +23,14 @@ public class CaptureScreenshot : SingletonBehaviour<CaptureScreenshot> {
     IEnumerator ScreenshotRoutine()
     {
         m_screenshotCamera.gameObject.SetActive(true);
-        Capture();
-        // Keeps the screenshot camera enabled briefly while the capture coroutine waits for end of
-        // frame.
-        yield return new WaitForSeconds(0.01f);
+        // Keeps the screenshot camera enabled until the capture coroutine has read the pixels.
+        yield return Capture();
         m_screenshotCamera.gameObject.SetActive(false);
     }
 
-    private void Capture()
+    private Coroutine Capture()
     {
-        StartCoroutine(Capture(new Rect(0, 0, Screen.width, Screen.height), 0, 0));
+        return StartCoroutine(Capture(new Rect(0, 0, Screen.width, Screen.height), 0, 0));
     }
 
     /// <summary>

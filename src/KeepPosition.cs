@@ -8,8 +8,8 @@ public class KeepPosition : MonoBehaviour
 
 	void Start ()
 	{
-		// The stored value is the sum of the two positions, not their difference.
-		m_offset = (m_target.position + transform.position);
+		// x keeps its distance to the target; y and z keep the follower's own start position.
+		m_offset = transform.position - new Vector3(m_target.position.x, 0, 0);
 	}
 
 	void Update ()

@@ -18,10 +18,6 @@ public class PerformanceIndicator : SingletonBehaviour<PerformanceIndicator>
 		HideAll ();
 	}
 
-	/// <summary>
-	/// m_failContent is not cleared here, so once the fail label shows, it stays on across later
-	/// calls.
-	/// </summary>
 	void HideAll()
 	{
 		m_animator.Stop ();
@@ -29,6 +25,7 @@ public class PerformanceIndicator : SingletonBehaviour<PerformanceIndicator>
 		m_perfectContent.SetActive (false);
 		m_tooLateContent.SetActive (false);
 		m_tooSoonContent.SetActive (false);
+		m_failContent.SetActive (false);
 	}
 
 	/// <summary>
