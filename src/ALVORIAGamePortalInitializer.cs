@@ -55,8 +55,8 @@ public class ALVORIAGamePortalInitializer : MonoBehaviour
     }
 
     /// <summary>
-    /// The config is downloaded on every open, but items are built only on the first one that
-    /// finishes.
+    /// The config is downloaded on every open, but items are built only on the first one whose
+    /// download succeeds.
     /// </summary>
     private IEnumerator Open()
     {
@@ -68,8 +68,9 @@ public class ALVORIAGamePortalInitializer : MonoBehaviour
         SingletonBehaviour<IngameUIManager>.Instance.m_mainScreen.HideMainButtons(false);
 
         // Later opens return here, so the list is not filled twice.
-        if (m_loaded)
+        if (m_loaded || !string.IsNullOrEmpty(www.error))
             yield break;
+        m_loaded = true;
 
         m_data = JsonReader.Deserialize<WWWData>(www.text);
 
@@ -114,7 +115,5 @@ public class ALVORIAGamePortalInitializer : MonoBehaviour
                 }
             }
         }
-
-        m_loaded = true;
     }
 }

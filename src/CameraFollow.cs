@@ -19,6 +19,7 @@ public class CameraFollow : SingletonBehaviour<CameraFollow>
 	float m_defaultFov;
 
 	Camera m_camera;
+	Vector3 m_cameraRestPosition;
 	Coroutine m_shakeRoutine;
 
 	void Start ()
@@ -26,6 +27,7 @@ public class CameraFollow : SingletonBehaviour<CameraFollow>
 		// Both the camera and the target are resolved once here, so the character singleton must
 		// already exist when this runs.
 		m_camera = GetComponentInChildren <Camera> ();
+		m_cameraRestPosition = m_camera.transform.localPosition;
 		m_target = Character.Instance.transform;
 
 		// Outside level mode the starting height is randomised between -0.5 and 2 so runs open
@@ -89,7 +91,7 @@ public class CameraFollow : SingletonBehaviour<CameraFollow>
 		float timer = 0f;
 		float damp = 1f;
 
-		Vector3 originalCamPos = m_camera.transform.localPosition;
+		Vector3 originalCamPos = m_cameraRestPosition;
 		while (timer < time) {
 			// Timer counts in fractions of the duration, so the loop ends after about time squared
 			// seconds rather than time seconds.

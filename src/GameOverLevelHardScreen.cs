@@ -33,11 +33,11 @@ public class GameOverLevelHardScreen : MonoBehaviour
     {
         SaveData.SavedLevelData data = SaveData.GetPreviouslyLoadedLevelData();
 
-        if (data.VeryHardCompleted)
+        if (data.LevelMode == SaveData.SavedLevelData.Mode.VeryHard.ToString())
         {
             SaveData.SavePreviousLevelData(data.Name, data.Scene, SaveData.SavedLevelData.Mode.Insane);
         }
-        else if (data.HardCompleted)
+        else if (data.LevelMode == SaveData.SavedLevelData.Mode.Hard.ToString())
         {
             SaveData.SavePreviousLevelData(data.Name, data.Scene, SaveData.SavedLevelData.Mode.VeryHard);
         }

@@ -92,12 +92,16 @@ public class IAPManager : SingletonBehaviour<IAPManager>, IStoreListener
                 else
                 {
                     Debug.Log("Failed to purchase: " + product);
+                    if (OnIAPFailed != null)
+                        OnIAPFailed(PurchaseFailureReason.ProductUnavailable.ToString());
                 }
             }
         }
         catch (System.Exception e)
         {
             Debug.Log("Error in purchasing: " + e);
+            if (OnIAPFailed != null)
+                OnIAPFailed(PurchaseFailureReason.Unknown.ToString());
         }
     }
 
@@ -111,7 +115,7 @@ public class IAPManager : SingletonBehaviour<IAPManager>, IStoreListener
 
     public void OnInitializeFailed(InitializationFailureReason error)
     {
-        if (!IsInitialized())
+        if (IsInitialized())
         {
             return;
         }

@@ -129,9 +129,10 @@ public class MainScreen : MonoBehaviour
 		m_scoreText.text = SingletonBehaviour<GameManager>.Instance.Score.ToString ();
 
 
-		// The live best tracks InfiniteScore whatever the mode, so in stars mode it is measured
-		// against the infinite record.
-		if (SingletonBehaviour<GameManager>.Instance.Score>SaveData.GetPreviouslyLoadedLevelData().InfiniteScore)
+		// The live best is measured against the record the label shows: StarsScore in stars mode,
+		// InfiniteScore otherwise.
+		SaveData.SavedLevelData data = SaveData.GetPreviouslyLoadedLevelData();
+		if (SingletonBehaviour<GameManager>.Instance.Score>(SaveData.IsStarsEnabled () ? data.StarsScore : data.InfiniteScore))
 		{
 			m_bestScoreText.text = SingletonBehaviour<GameManager>.Instance.Score.ToString ();
 		}

@@ -67,11 +67,9 @@ public class UnlockLevelPopup : MonoBehaviour
 		levSelect.CloseUnlockDialog ();
 	}
 
-	/// <summary>
-	/// Hides the purchasing view, which StartVideo never turned on.
-	/// </summary>
 	void AdShowFailed()
 	{
+		m_defaultContent.SetActive (false);
 		m_purchasingContent.SetActive (false);
 		m_adFailedContent.SetActive (true);
 
