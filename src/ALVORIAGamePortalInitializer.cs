@@ -43,14 +43,14 @@ public class ALVORIAGamePortalInitializer : MonoBehaviour
     {
         m_content.SetActive(true);
         // While the panel is open, the back button closes it; Close restores the default action.
-        SingletonBehaviour<IngameUIManager>.Instance.BackButtonAction = this.Close;
+        IngameUIManager.Instance.BackButtonAction = this.Close;
         StartCoroutine(Open());
     }
 
     public void Close()
     {
-        SingletonBehaviour<IngameUIManager>.Instance.SetDefaultBackButtonAction();
-        SingletonBehaviour<IngameUIManager>.Instance.m_mainScreen.ShowMainButtons();
+        IngameUIManager.Instance.SetDefaultBackButtonAction();
+        IngameUIManager.Instance.m_mainScreen.ShowMainButtons();
         m_content.SetActive(false);
     }
 
@@ -65,7 +65,7 @@ public class ALVORIAGamePortalInitializer : MonoBehaviour
         yield return www;
 
         m_loading.SetActive(false);
-        SingletonBehaviour<IngameUIManager>.Instance.m_mainScreen.HideMainButtons(false);
+        IngameUIManager.Instance.m_mainScreen.HideMainButtons(false);
 
         // Later opens return here, so the list is not filled twice.
         if (m_loaded || !string.IsNullOrEmpty(www.error))

@@ -8,6 +8,6 @@ public class ButtonStartGame : MonoBehaviour {
 	/// </summary>
 	public void StartGame()
     {
-        SingletonBehaviour<GameManager>.Instance.StartGame();
+        GameManager.Instance.StartGame();
     }
 }

@@ -10,7 +10,7 @@ public class ExitDialog : MonoBehaviour {
     public void Open()
     {
         m_content.SetActive(true);
-        SingletonBehaviour<IngameUIManager>.Instance.BackButtonAction = new System.Action(Exit);
+        IngameUIManager.Instance.BackButtonAction = new System.Action(Exit);
     }
 
     public void Exit()
@@ -22,6 +22,6 @@ public class ExitDialog : MonoBehaviour {
     {
         // Hiding the dialog restores the back button to opening the exit dialog again.
         m_content.SetActive(false);
-        SingletonBehaviour<IngameUIManager>.Instance.SetDefaultBackButtonAction();
+        IngameUIManager.Instance.SetDefaultBackButtonAction();
     }
 }

@@ -32,8 +32,8 @@ public class GameOverEndlessScreen : MonoBehaviour {
         // The star only fills while a next XP level exists; at the last level it is skipped.
         if (SaveData.GetXPLevel() < SaveData.XPLevels.Length - 1)
         {
-            m_levelUpStar.fillAmount = ((float)SingletonBehaviour<GameManager>.Instance.XP / 
-                                        SaveData.XPLevels[SingletonBehaviour<GameManager>.Instance.XPLevel]);
+            m_levelUpStar.fillAmount = ((float)GameManager.Instance.XP / 
+                                        SaveData.XPLevels[GameManager.Instance.XPLevel]);
         }
     }
 
@@ -50,11 +50,11 @@ public class GameOverEndlessScreen : MonoBehaviour {
 
             // Fill is a fraction of the current level's XP cap, e.g. 30 of 100 XP gives 0.3.
             float levelMaxXP = SaveData.XPLevels[SaveData.GetXPLevel()];
-            float previousAmount = ((float)SingletonBehaviour<GameManager>.Instance.XP / levelMaxXP);
-            float newAmount = ((float)(SingletonBehaviour<GameManager>.Instance.Score + SaveData.GetXP()) / levelMaxXP);
+            float previousAmount = ((float)GameManager.Instance.XP / levelMaxXP);
+            float newAmount = ((float)(GameManager.Instance.Score + SaveData.GetXP()) / levelMaxXP);
 
             // XP is saved before the animation, so leaving mid-animation still keeps the score.
-            SaveData.SaveXP(SingletonBehaviour<GameManager>.Instance.Score + SaveData.GetXP());
+            SaveData.SaveXP(GameManager.Instance.Score + SaveData.GetXP());
 
 
             while (timer < 1f)
@@ -78,7 +78,7 @@ public class GameOverEndlessScreen : MonoBehaviour {
             }
         }
 
-        SingletonBehaviour<IngameUIManager>.Instance.SetBackButtonRestartAction();
+        IngameUIManager.Instance.SetBackButtonRestartAction();
 
         for (int i = 0; i < m_buttons.Length; i++)
         {
@@ -120,7 +120,7 @@ public class GameOverEndlessScreen : MonoBehaviour {
 
     public void ReturnFromLevelUp()
     {
-        SingletonBehaviour<IngameUIManager>.Instance.SetBackButtonRestartAction();
+        IngameUIManager.Instance.SetBackButtonRestartAction();
 
         for (int i = 0; i < m_buttons.Length; i++)
         {

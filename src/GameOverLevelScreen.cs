@@ -56,7 +56,7 @@ public class GameOverLevelScreen : MonoBehaviour {
     {
         float delayBetweenStars = 0.5f;
 
-        int score = SingletonBehaviour<GameManager>.Instance.Score;
+        int score = GameManager.Instance.Score;
 
         if (score >= m_star1.ScoreLimit)
         {
@@ -99,7 +99,7 @@ public class GameOverLevelScreen : MonoBehaviour {
         m_animator.Play();
         // The back button is set only after the screen is shown, so it does nothing during the
         // animation.
-        SingletonBehaviour<IngameUIManager>.Instance.SetBackButtonRestartAction();
+        IngameUIManager.Instance.SetBackButtonRestartAction();
     }
 
     private void SetButtons(bool enabled)

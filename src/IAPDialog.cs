@@ -22,7 +22,7 @@ public class IAPDialog : MonoBehaviour {
     /// </summary>
     private void OnEnable()
     {
-        m_priceText.text = SingletonBehaviour<IAPManager>.Instance.GetProductInfo(IAPManager.noAdsKey).Price.ToString();
+        m_priceText.text = IAPManager.Instance.GetProductInfo(IAPManager.noAdsKey).Price.ToString();
         IAPManager.OnIAPSuccess += OnPurchaseSuccess;
         IAPManager.OnIAPFailed += OnPurchaseFailed;
     }
@@ -38,7 +38,7 @@ public class IAPDialog : MonoBehaviour {
 
     public void StartPurchase()
     {
-        SingletonBehaviour<IAPManager>.Instance.BuyPremium();
+        IAPManager.Instance.BuyPremium();
 
         m_defaultContent.SetActive(false);
         m_purchasingContent.SetActive(true);
@@ -68,7 +68,7 @@ public class IAPDialog : MonoBehaviour {
         m_purchasedContent.SetActive(false);
         m_purchasingContent.SetActive(false);
         m_purchaseFailedContent.SetActive(false);
-        SingletonBehaviour<IngameUIManager>.Instance.BackButtonAction = new Action(Close);
+        IngameUIManager.Instance.BackButtonAction = new Action(Close);
     }
 
     public void Close()
@@ -80,7 +80,7 @@ public class IAPDialog : MonoBehaviour {
         }
 
         m_content.SetActive(false);
-        SingletonBehaviour<IngameUIManager>.Instance.SetDefaultBackButtonAction();
+        IngameUIManager.Instance.SetDefaultBackButtonAction();
     }
 
     IEnumerator AfterPurchase()

@@ -30,6 +30,6 @@ public class ImageColorFromPalette : MonoBehaviour {
             return;
         }
 
-        m_image.color = SingletonBehaviour<PaletteController>.Instance.m_currentPalette.GroundColor;
+        m_image.color = PaletteController.Instance.m_currentPalette.GroundColor;
     }
 }

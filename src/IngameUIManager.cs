@@ -75,15 +75,15 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
         if (AdManager.AdCount >= gamesBetweenAds)
         {
             AdManager.AdCount = 1;
-            SingletonBehaviour<AdManager>.Instance.ShowAd();
+            AdManager.Instance.ShowAd();
         }
         else
         {
             AdManager.AdCount += 1;
         }
 
-        SingletonBehaviour<GameManager>.Instance.Restart();
-        SingletonBehaviour<AudioManager>.Instance.StopMusic();
+        GameManager.Instance.Restart();
+        AudioManager.Instance.StopMusic();
         SceneHandler.RestartLevel();
     }
 
@@ -108,15 +108,15 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
             // Only one game-over screen is shown, chosen by mode priority: infinite, stars, hard.
             if (SaveData.IsInfiniteEnabled())
             {
-                SingletonBehaviour<GameOverScreen>.Instance.ShowInfinite();
+                GameOverScreen.Instance.ShowInfinite();
             }
             else if (SaveData.IsStarsEnabled())
             {
-                SingletonBehaviour<GameOverScreen>.Instance.ShowLevel();
+                GameOverScreen.Instance.ShowLevel();
             }
             else if (SaveData.IsHardEnabled())
             {
-                SingletonBehaviour<GameOverScreen>.Instance.ShowLevelHard();
+                GameOverScreen.Instance.ShowLevelHard();
             }
 
             m_mainScreen.GameOver();
@@ -125,7 +125,7 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
 
     public void PauseGame()
     {
-        SingletonBehaviour<GameManager>.Instance.OnApplicationPause(true);
+        GameManager.Instance.OnApplicationPause(true);
     }
 
     public void StartGame()
@@ -142,7 +142,7 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
 
     public void OpenLevelSelection()
     {
-        SingletonBehaviour<AudioManager>.Instance.FadeMusicVolumeTo(0.3f);
+        AudioManager.Instance.FadeMusicVolumeTo(0.3f);
         m_levelSelection.Show();
     }
 
@@ -184,7 +184,7 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
     {
         // Requires a screenshot already captured; Screenshot stays null until CaptureScreenshot
         // finishes one.
-        byte[] bytes = SingletonBehaviour<CaptureScreenshot>.Instance.Screenshot.EncodeToPNG();
+        byte[] bytes = CaptureScreenshot.Instance.Screenshot.EncodeToPNG();
         FileStream file = File.Open(Application.persistentDataPath + "/breakoutninja-screenshot.png", FileMode.Create, FileAccess.Write);
         file.Write(bytes, 0, bytes.Length);
         file.Close();
@@ -208,7 +208,7 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
     {
         if (SaveData.IsInfiniteEnabled())
         {
-            SharePlatform("I just scored " + SingletonBehaviour<GameManager>.Instance.Score.ToString() + " in Breakout Ninja! Can you beat me?");
+            SharePlatform("I just scored " + GameManager.Instance.Score.ToString() + " in Breakout Ninja! Can you beat me?");
         }
         else if (SaveData.IsStarsEnabled())
         {
@@ -216,7 +216,7 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
         }
         else if (SaveData.IsHardEnabled())
         {
-            bool completed = SingletonBehaviour<IngameUIManager>.Instance.m_gameOverLevelHardScreen.LevelCompleted;
+            bool completed = IngameUIManager.Instance.m_gameOverLevelHardScreen.LevelCompleted;
             if (completed)
             {
                 SharePlatform("I just finished an insanely HARD level in Breakout Ninja!");

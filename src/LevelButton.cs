@@ -200,7 +200,7 @@ public class LevelButton : MonoBehaviour {
     {
         if (m_starsLocked)
         {
-            SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_deniedClip);
+            AudioManager.Instance.PlaySFX(m_deniedClip);
             m_trophyHighlight.Play();
             m_starsDescription.gameObject.SetActive(true);
             m_starsDescription.Play();
@@ -220,7 +220,7 @@ public class LevelButton : MonoBehaviour {
     {
         if(m_hardLocked)
         {
-            SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_deniedClip);
+            AudioManager.Instance.PlaySFX(m_deniedClip);
             m_starHighlight.Play();
             m_hardDescription.gameObject.SetActive(true);
             m_hardDescription.Play();

@@ -25,16 +25,16 @@ public class LevelSelection : MonoBehaviour {
 
     public void Show()
     {
-        SingletonBehaviour<IngameUIManager>.Instance.m_mainScreen.HideMainButtons(true);
-        SingletonBehaviour<IngameUIManager>.Instance.BackButtonAction = new Action(Close);
+        IngameUIManager.Instance.m_mainScreen.HideMainButtons(true);
+        IngameUIManager.Instance.BackButtonAction = new Action(Close);
         m_levelContent.SetActive(true);
     }
 
     public void Close()
     {
-        SingletonBehaviour<AudioManager>.Instance.FadeMusicVolumeTo(1f);
-        SingletonBehaviour<IngameUIManager>.Instance.m_mainScreen.ShowMainButtons();
-        SingletonBehaviour<IngameUIManager>.Instance.SetDefaultBackButtonAction();
+        AudioManager.Instance.FadeMusicVolumeTo(1f);
+        IngameUIManager.Instance.m_mainScreen.ShowMainButtons();
+        IngameUIManager.Instance.SetDefaultBackButtonAction();
         m_levelContent.SetActive(false);
     }
 
@@ -61,6 +61,6 @@ public class LevelSelection : MonoBehaviour {
     public void OpenMoreGames()
     {
         Close();
-        SingletonBehaviour<IngameUIManager>.Instance.OpenALVORIA();
+        IngameUIManager.Instance.OpenALVORIA();
     }
 }

@@ -22,26 +22,26 @@ public class LevelStar : MonoBehaviour {
 
         if (m_starIndex == 1)
         {
-            ScoreLimit = SingletonBehaviour<LevelData>.Instance.StarLimit1;
-            m_scoreText.text = SingletonBehaviour<LevelData>.Instance.StarLimit1.ToString();
+            ScoreLimit = LevelData.Instance.StarLimit1;
+            m_scoreText.text = LevelData.Instance.StarLimit1.ToString();
         } else if (m_starIndex == 2)
         {
-            ScoreLimit = SingletonBehaviour<LevelData>.Instance.StarLimit2;
-            m_scoreText.text = SingletonBehaviour<LevelData>.Instance.StarLimit2.ToString();
+            ScoreLimit = LevelData.Instance.StarLimit2;
+            m_scoreText.text = LevelData.Instance.StarLimit2.ToString();
         } else if(m_starIndex == 3)
         {
-            ScoreLimit = SingletonBehaviour<LevelData>.Instance.StarLimit3;
-            m_scoreText.text = SingletonBehaviour<LevelData>.Instance.StarLimit3.ToString();
+            ScoreLimit = LevelData.Instance.StarLimit3;
+            m_scoreText.text = LevelData.Instance.StarLimit3.ToString();
         }
     }
 
     public void StarAppear()
     {
-        SingletonBehaviour<CameraFollow>.Instance.Shake(0.2f, 0.92f, 2f);
+        CameraFollow.Instance.Shake(0.2f, 0.92f, 2f);
         // Any star shown marks the level as completed on the parent game-over screen.
         m_gameOverScreen.LevelCompleted = true;
         m_star.SetActive(true);
         m_particle.Play();
-        SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_starAppearClip);
+        AudioManager.Instance.PlaySFX(m_starAppearClip);
     }
 }

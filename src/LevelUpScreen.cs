@@ -34,13 +34,13 @@ public class LevelUpScreen : MonoBehaviour
 
 		// The current XP level indexes levelClips directly, so that array needs an entry for every
 		// level GetXPLevel can return.
-		SingletonBehaviour<AudioManager>.Instance.PlaySFX (SingletonBehaviour<AudioManager>.Instance.Clips.levelClips [SaveData.GetXPLevel ()],1,0.98f);
+		AudioManager.Instance.PlaySFX (AudioManager.Instance.Clips.levelClips [SaveData.GetXPLevel ()],1,0.98f);
 
 		yield return new WaitForSeconds (1.75f);
 
 		m_buttonOK.SetActive (true);
 
-		SingletonBehaviour<IngameUIManager>.Instance.BackButtonAction = Close;
+		IngameUIManager.Instance.BackButtonAction = Close;
 
 	}
 

@@ -45,7 +45,7 @@ public class MainScreen : MonoBehaviour
 		// Waits one frame before reading InTutorial and the loaded level data.
 		yield return new WaitForEndOfFrame ();
 
-		if (!SingletonBehaviour<IngameUIManager>.Instance.InTutorial)
+		if (!IngameUIManager.Instance.InTutorial)
 		{
 			m_hardSign.SetActive (false);
 
@@ -126,15 +126,15 @@ public class MainScreen : MonoBehaviour
 			m_perfIndicator.ShowPerfect ();
 		}
 
-		m_scoreText.text = SingletonBehaviour<GameManager>.Instance.Score.ToString ();
+		m_scoreText.text = GameManager.Instance.Score.ToString ();
 
 
 		// The live best is measured against the record the label shows: StarsScore in stars mode,
 		// InfiniteScore otherwise.
 		SaveData.SavedLevelData data = SaveData.GetPreviouslyLoadedLevelData();
-		if (SingletonBehaviour<GameManager>.Instance.Score>(SaveData.IsStarsEnabled () ? data.StarsScore : data.InfiniteScore))
+		if (GameManager.Instance.Score>(SaveData.IsStarsEnabled () ? data.StarsScore : data.InfiniteScore))
 		{
-			m_bestScoreText.text = SingletonBehaviour<GameManager>.Instance.Score.ToString ();
+			m_bestScoreText.text = GameManager.Instance.Score.ToString ();
 		}
 	}
 
@@ -146,7 +146,7 @@ public class MainScreen : MonoBehaviour
 		m_startInputArea.SetActive (false);
 		m_tapToStartText.gameObject.SetActive (false);
 
-		if (!SingletonBehaviour<IngameUIManager>.Instance.InTutorial)
+		if (!IngameUIManager.Instance.InTutorial)
 			HideMainButtons ();
 	}
 

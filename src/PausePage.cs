@@ -10,15 +10,15 @@ public class PausePage : MonoBehaviour
 	public void Open()
 	{
 		m_content.SetActive (true);
-		SingletonBehaviour<GameManager>.Instance.Pause ();
-		SingletonBehaviour<IngameUIManager>.Instance.SetBackButtonRestartAction ();
+		GameManager.Instance.Pause ();
+		IngameUIManager.Instance.SetBackButtonRestartAction ();
 	}
 
 	public void Continue()
 	{
-		SingletonBehaviour<GameManager>.Instance.Unpause ();
+		GameManager.Instance.Unpause ();
 		m_content.SetActive (false);
-		SingletonBehaviour<IngameUIManager>.Instance.BackButtonAction = SingletonBehaviour<IngameUIManager>.Instance.PauseGame;
+		IngameUIManager.Instance.BackButtonAction = IngameUIManager.Instance.PauseGame;
 	}
 
 }

@@ -40,7 +40,7 @@ public class SettingsPage : MonoBehaviour
 		m_restoreFailedContent.SetActive (false);
 		m_content.SetActive (true);
 
-		SingletonBehaviour<IngameUIManager>.Instance.BackButtonAction = Close;
+		IngameUIManager.Instance.BackButtonAction = Close;
 	}
 
 	/// <summary>
@@ -53,7 +53,7 @@ public class SettingsPage : MonoBehaviour
 
 		m_content.SetActive (false);
 
-		SingletonBehaviour<IngameUIManager>.Instance.SetDefaultBackButtonAction ();
+		IngameUIManager.Instance.SetDefaultBackButtonAction ();
 	}
 
 	/// <summary>
@@ -62,7 +62,7 @@ public class SettingsPage : MonoBehaviour
 	/// </summary>
 	public void RestorePurchases()
 	{
-		SingletonBehaviour<IAPManager>.Instance.RestorePurchases ();
+		IAPManager.Instance.RestorePurchases ();
 
 		m_buttonsContent.SetActive (false);
 

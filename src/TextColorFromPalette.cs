@@ -37,22 +37,22 @@ public class TextColorFromPalette : MonoBehaviour
 
 		if (m_type == Type.Text)
 		{
-			m_text.color = SingletonBehaviour<PaletteController>.Instance.m_currentPalette.TextColor;			
+			m_text.color = PaletteController.Instance.m_currentPalette.TextColor;			
 		}
 
 		else if (m_type == Type.OK)
 		{
-			m_text.color = SingletonBehaviour<PaletteController>.Instance.m_currentPalette.CollectibleOKColor;			
+			m_text.color = PaletteController.Instance.m_currentPalette.CollectibleOKColor;			
 		}
 
 		else if (m_type == Type.Perfect)
 		{
-			m_text.color = SingletonBehaviour<PaletteController>.Instance.m_currentPalette.CollectiblePerfectColor;			
+			m_text.color = PaletteController.Instance.m_currentPalette.CollectiblePerfectColor;			
 		}
 
 		else if (m_type == Type.Ground)
 		{
-			m_text.color = SingletonBehaviour<PaletteController>.Instance.m_currentPalette.GroundColor;			
+			m_text.color = PaletteController.Instance.m_currentPalette.GroundColor;			
 		}
 	}
 }

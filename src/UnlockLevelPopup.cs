@@ -23,7 +23,7 @@ public class UnlockLevelPopup : MonoBehaviour
 	void OnEnable()
 	{		
 		// The price shown is the one for noAdsKey, read each time the popup is enabled.
-		m_priceText.text = SingletonBehaviour<IAPManager>.Instance.GetProductInfo (IAPManager.noAdsKey).Price.ToString();
+		m_priceText.text = IAPManager.Instance.GetProductInfo (IAPManager.noAdsKey).Price.ToString();
 		
 		IAPManager.OnIAPSuccess	+= OnPurchaseSuccess;
 		IAPManager.OnIAPFailed	+= OnPurchaseFailed;
@@ -45,7 +45,7 @@ public class UnlockLevelPopup : MonoBehaviour
 
 	public void StartVideo()
 	{
-		SingletonBehaviour<AdManager>.Instance.ShowIncentivizedAd ();
+		AdManager.Instance.ShowIncentivizedAd ();
 	}
 
 	/// <summary>
@@ -82,7 +82,7 @@ public class UnlockLevelPopup : MonoBehaviour
 	/// </summary>
 	public void StartPurchase()
 	{
-		SingletonBehaviour<IAPManager>.Instance.BuyPremium ();
+		IAPManager.Instance.BuyPremium ();
 
 		m_defaultContent.SetActive (false);
 		m_purchasingContent.SetActive (true);
@@ -114,7 +114,7 @@ public class UnlockLevelPopup : MonoBehaviour
 		m_purchaseFailedContent.SetActive (false);
 		m_adFailedContent.SetActive (false);
 
-		SingletonBehaviour<IngameUIManager>.Instance.BackButtonAction = Close;
+		IngameUIManager.Instance.BackButtonAction = Close;
 	}
 
 	/// <summary>
