@@ -10,7 +10,7 @@ public class ExitDialog : MonoBehaviour {
     public void Open()
     {
         m_content.SetActive(true);
-        IngameUIManager.Instance.BackButtonAction = new System.Action(Exit);
+        IngameUIManager.Instance.BackButtonAction = Exit;
     }
 
     public void Exit()

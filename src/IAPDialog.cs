@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System;
 using UnityEngine.UI;
 
 public class IAPDialog : MonoBehaviour {
@@ -68,7 +67,7 @@ public class IAPDialog : MonoBehaviour {
         m_purchasedContent.SetActive(false);
         m_purchasingContent.SetActive(false);
         m_purchaseFailedContent.SetActive(false);
-        IngameUIManager.Instance.BackButtonAction = new Action(Close);
+        IngameUIManager.Instance.BackButtonAction = Close;
     }
 
     public void Close()

@@ -44,7 +44,7 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
 
     public void SetDefaultBackButtonAction()
     {
-        BackButtonAction = new Action(OpenExitDialog);
+        BackButtonAction = OpenExitDialog;
     }
 
     /// <summary>
@@ -54,11 +54,11 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
     {
         if (SaveData.IsHardEnabled())
         {
-            BackButtonAction = new Action(RestartWithHardMode);
+            BackButtonAction = RestartWithHardMode;
         }
         else
         {
-            BackButtonAction = new Action(Restart);
+            BackButtonAction = Restart;
         }
     }
 
@@ -137,7 +137,7 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager> {
 
         m_mainScreen.StartGame();
         // During play the back button pauses.
-        BackButtonAction = new Action(PauseGame);
+        BackButtonAction = PauseGame;
     }
 
     public void OpenLevelSelection()

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 using UnityEngine.UI;
 
 public class LevelSelection : MonoBehaviour {
@@ -26,7 +25,7 @@ public class LevelSelection : MonoBehaviour {
     public void Show()
     {
         IngameUIManager.Instance.m_mainScreen.HideMainButtons(true);
-        IngameUIManager.Instance.BackButtonAction = new Action(Close);
+        IngameUIManager.Instance.BackButtonAction = Close;
         m_levelContent.SetActive(true);
     }
 
