@@ -98,8 +98,7 @@ public class ALVORIAGamePortalInitializer : MonoBehaviour
 
                     gpitem.CreateTexture(imagewww.texture);
 
-                    var desc = item.description;
-                    gpitem.SetDescription(desc);
+                    gpitem.SetDescription(item.description);
 
                     foreach (Link link in item.buttons)
                     {

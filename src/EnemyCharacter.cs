@@ -35,7 +35,7 @@ public class EnemyCharacter : MonoBehaviour
 	{
 		Vector3 hitParticleSpawnPos = transform.position;
 		hitParticleSpawnPos.y++;
-		Object.Instantiate (m_hitParticle.gameObject, hitParticleSpawnPos, Quaternion.identity);
+		Instantiate (m_hitParticle, hitParticleSpawnPos, Quaternion.identity);
 
 		m_alive = false;
 		// The collider is switched off first so the falling body cannot trigger again.

@@ -49,7 +49,7 @@ public class GenericObstacle : MonoBehaviour
 		if (m_hitParticle) {
 			Vector3 hitParticleSpawnPos = transform.position;
 			hitParticleSpawnPos.y += m_hitParticleYOffset;
-			Object.Instantiate (m_hitParticle.gameObject, hitParticleSpawnPos, Quaternion.identity);
+			Instantiate (m_hitParticle, hitParticleSpawnPos, Quaternion.identity);
 		}
 
 		if (m_destroyAudioClip)

@@ -41,7 +41,7 @@ public class HardButton : MonoBehaviour {
     {
         for(int i=0; i<count; i++)
         {
-            m_skulls[i].gameObject.SetActive(true);
+            m_skulls[i].SetActive(true);
         }
     }
 

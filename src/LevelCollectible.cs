@@ -44,12 +44,12 @@ public class LevelCollectible : MonoBehaviour
 	private void Start ()
 	{
 		ChangeColors ();
-		var particle = Instantiate (m_particleCollectOKPrefab, transform.position, Quaternion.identity) as GameObject;
+		var particle = Instantiate (m_particleCollectOKPrefab, transform.position, Quaternion.identity);
 		particle.transform.parent = m_animParent;
 		m_particleCollectOK = particle;
 		m_particleCollectOK.SetActive (false);
 
-		particle = Instantiate (m_particleCollectPerfectPrefab, transform.position, Quaternion.identity) as GameObject;
+		particle = Instantiate (m_particleCollectPerfectPrefab, transform.position, Quaternion.identity);
 		particle.transform.parent = m_animParent;
 		m_particleCollectPerfect = particle;
 		m_particleCollectPerfect.SetActive (false);
