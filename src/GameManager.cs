@@ -79,16 +79,16 @@ public class GameManager : SingletonBehaviour<GameManager> {
     {
         Time.timeScale = m_startTimeScale;
 
-        string previousLoadedLevel = SaveData.GetPreviouslyLoadedLevelData().LevelMode;
-        if (previousLoadedLevel == SaveData.SavedLevelData.Mode.Hard.ToString())
+        string levelMode = SaveData.GetPreviouslyLoadedLevelData().LevelMode;
+        if (levelMode == SaveData.SavedLevelData.Mode.Hard.ToString())
         {
             Time.timeScale = LevelData.Instance.TimeScaleHard;
         }
-        else if (previousLoadedLevel == SaveData.SavedLevelData.Mode.VeryHard.ToString())
+        else if (levelMode == SaveData.SavedLevelData.Mode.VeryHard.ToString())
         {
             Time.timeScale = LevelData.Instance.TimeScaleVeryHard;
         }
-        else if (previousLoadedLevel == SaveData.SavedLevelData.Mode.Insane.ToString())
+        else if (levelMode == SaveData.SavedLevelData.Mode.Insane.ToString())
         {
             Time.timeScale = LevelData.Instance.TimeScaleInsane;
         }

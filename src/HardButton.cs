@@ -14,17 +14,17 @@ public class HardButton : MonoBehaviour {
 	void Start () {
         m_animator = GetComponent<Animation>();
        
-        string previousLoadedLevelData = SaveData.GetPreviouslyLoadedLevelData().LevelMode;
+        string levelMode = SaveData.GetPreviouslyLoadedLevelData().LevelMode;
 
-        if(previousLoadedLevelData == SaveData.SavedLevelData.Mode.Hard.ToString())
+        if(levelMode == SaveData.SavedLevelData.Mode.Hard.ToString())
         {
             ShowSkullCount(1);
         }
-        else if (previousLoadedLevelData == SaveData.SavedLevelData.Mode.VeryHard.ToString())
+        else if (levelMode == SaveData.SavedLevelData.Mode.VeryHard.ToString())
         {
             ShowSkullCount(2);
         }
-        else if (previousLoadedLevelData == SaveData.SavedLevelData.Mode.Insane.ToString())
+        else if (levelMode == SaveData.SavedLevelData.Mode.Insane.ToString())
         {
             ShowSkullCount(3);
         }

@@ -33,24 +33,24 @@ public class RenderTrajectory : MonoBehaviour
         // edit mode.
         m_lineRenderer = GetComponent<LineRenderer>();
 
-        var endlessCollectible = GetComponent<LevelCollectible>();
+        var levelCollectible = GetComponent<LevelCollectible>();
         var autoCollectible = GetComponent<AutoCollectible>();
         var collectible = GetComponent<Collectible>();
         
         // The three branches differ only in where they read m_force from. Checking is in priority
         // order: LevelCollectible, then AutoCollectible, then Collectible.
-        if (endlessCollectible)
+        if (levelCollectible)
         {
             int stepCount = m_numSteps;
             // The time step is the inverse of the force's size, so every arc covers about the same
             // path length for each step. For example, a force of 10 gives t = 0.1. A zero force
             // divides by zero.
-            float t = 1 / endlessCollectible.m_force.magnitude * 1.0f; // length of time segment
+            float t = 1 / levelCollectible.m_force.magnitude * 1.0f; // length of time segment
             
             m_lineRenderer.numPositions = stepCount;
             
             Vector3 pos = transform.position;
-            Vector3 vel = endlessCollectible.m_force;
+            Vector3 vel = levelCollectible.m_force;
             
             for (int i = 0; i < stepCount; ++i)
             {        
